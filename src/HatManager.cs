@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public delegate void HatDelegate();
-
 public static class HatManager
 {
 	// static data
