@@ -50,6 +50,8 @@ public class PanelManager : MonoBehaviour {
 	public ParticleSystem particles;
 	public ParticleSystem gradientParticles;
 	public StatCalculation stats;
+	public ScreenPrompt touchPrompt;
+	public ScreenPrompt ladderPrompt;
 	public Queue notifications;
 	public Queue notiColor;
 	private int ladderPromptCounter;
@@ -61,6 +63,7 @@ public class PanelManager : MonoBehaviour {
 		notiColor = new Queue();
 
 		SetSound(PlayerPrefs.GetInt("sound", 1));
+		SetHands(PlayerPrefs.GetInt("isRighty", 1));
 		objectivesPanelController = menuObjectivesPanel.gameObject.GetComponent< MenuObjectivesPanel >();
 		screenFader.FadeIn();
 		
@@ -181,9 +184,15 @@ public class PanelManager : MonoBehaviour {
 	}
 
 	public void ShowTouchPrompt() {
+		touchPrompt.renderer.enabled = true;
 	}
 
+	// Only the first few ladders of a run show the prompt.
 	public void ShowLadderPrompt() {
+		if (ladderPromptCounter < 3) {
+			ladderPromptCounter++;
+			ladderPrompt.renderer.enabled = true;
+		}
 	}
 
 	public void ShowHelp() {
@@ -371,7 +380,13 @@ public class PanelManager : MonoBehaviour {
 		recordPanel.BringIn();
 	}
 
+	// The menu button stands on the right for 1 and mirrored to the left for 0.
 	private void SetHands(int isRighty) {
+		Vector3 pos = rightyMenuButton.transform.localPosition;
+		if ((isRighty == 1) != (pos.x > 0)) {
+			pos.x = -pos.x;
+		}
+		rightyMenuButton.transform.localPosition = pos;
 	}
 
 	private void ShowHands() {
@@ -433,10 +448,10 @@ public class PanelManager : MonoBehaviour {
 	public void Play() {
 		ShowHands();
 		
-		// StartGame runs first so the flags read in-game and DisplayMenu's closing branch brings
-		// in the counters and unpauses.
+		// RestartGame raises GameStarted and runs StartGame first, so the flags read in-game and
+		// DisplayMenu's closing branch brings in the counters and unpauses.
 		if (pregame) {
-			StartGame();
+			RestartGame();
 			DisplayMenu();
 		} else if (ingame) {
 			DisplayMenu();
@@ -447,7 +462,9 @@ public class PanelManager : MonoBehaviour {
 		}
 	}
 
+	// PreGame rewinds the thief and the world, so a run after a death starts alive.
 	public void RestartGame() {
+		OnPreGame();
 		OnGameStarted();
 	}
 
@@ -455,7 +472,10 @@ public class PanelManager : MonoBehaviour {
 		HideHands();
 		lootCounterPanel.StartTransition("Dismiss Back");
 		distanceCounterPanel.StartTransition("Dismiss Back");
-		// Counters slide out first; the post-game menu opens two seconds later.
+		// Counters slide out and the run's summary shows; the post-game menu opens two seconds
+		// later.
+		postGamePanelController.Display();
+		postgamePanel.BringIn();
 		Invoke("StartEndGame", 2f);
 	}
 

@@ -10,11 +10,13 @@ public class PlayerRenderer : MonoBehaviour {
 	
 	void Start () 
 	{
+		// Flashes while the thief is invulnerable after the safety helmet's revive.
+		PlayerMovement.SafetyEnd += StartPlayerFlash;
 	}
 	
 	void OnDisable () 
 	{
-		
+		PlayerMovement.SafetyEnd -= StartPlayerFlash;
 	}
 	
 	void Update () 
