@@ -361,7 +361,7 @@ public static class Scenes
 		drop.loot = new GameObject[] { Obj("Dropped Loot", scenery) };
 		Clips(drop.loot[0], "LootDrop", 1f);
 		drop.loot[0].animation.playAutomatically = false;
-		LootExplosion explosion = Obj("Loot Explosion", scenery).AddComponent<LootExplosion>();
+		LootExplosion explosion = Obj("Exploding Loot", scenery).AddComponent<LootExplosion>();
 		explosion.lootPieces = new GameObject[] { Obj("Loot Piece", explosion.gameObject) };
 		explosion.lootPieces[0].AddComponent<Rigidbody>();
 		Rend(explosion.lootPieces[0]);

@@ -89,6 +89,9 @@ public class WorldMovement : MonoBehaviour {
 	}
 	
 	void StartTouchListen(){    	
+		// Every run calls this, so the handlers are removed first and never attached twice.
+		GameInput.TouchUp -= ResumeMovement;
+		GameInput.TouchDown -= PauseMovement;
 		GameInput.TouchUp += ResumeMovement;
 		GameInput.TouchDown += PauseMovement;
 	}

@@ -234,19 +234,38 @@ namespace UnityEngine
 			return copy;
 		}
 
+		// Every script of the tree hears OnDisable before anything in it goes, as in Unity.
 		internal override void DestroyNow()
 		{
 			if (destroyed) {
 				return;
 			}
-			foreach (Transform child in transform.children.ToArray()) {
-				child.gameObject.DestroyNow();
-			}
-			foreach (Component c in components.ToArray()) {
-				c.DestroyNow();
-			}
+			DisableTree();
 			transform.SetParent(null, false);
+			RemoveTree();
+		}
+
+		private void DisableTree()
+		{
+			if (active) {
+				foreach (Component c in components.ToArray()) {
+					c.Disabled();
+				}
+			}
+			foreach (Transform child in transform.children.ToArray()) {
+				child.gameObject.DisableTree();
+			}
+		}
+
+		private void RemoveTree()
+		{
 			destroyed = true;
+			foreach (Component c in components) {
+				c.destroyed = true;
+			}
+			foreach (Transform child in transform.children.ToArray()) {
+				child.gameObject.RemoveTree();
+			}
 			Engine.Unregister(this);
 		}
 	}
