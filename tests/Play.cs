@@ -86,16 +86,22 @@ public class Play : IDisposable
 		host.Wait(1.5f);
 	}
 
-	// Runs until the world has spawned an obstacle, then clears it.
-	public void ClearObstacle()
+	// Runs until the world has spawned an upper obstacle, clears it and returns its hazard's tag.
+	public string ClearObstacle()
 	{
-		WaitFor(() => There("LaserCleared") || There("DeathPoleCleared") || There("SpikesCleared") || There("AnvilCleared") || There("BombCleared"));
-		foreach (string tag in new string[] { "LaserCleared", "DeathPoleCleared", "SpikesCleared", "AnvilCleared", "BombCleared" }) {
-			if (There(tag)) {
-				Do("hit " + tag);
-				return;
-			}
-		}
+		string[] kinds = { "Laser", "DeathPole", "Spikes", "Anvil", "Bomb" };
+		WaitFor(() => System.Array.Exists(kinds, kind => There(kind + "Cleared")));
+		string found = System.Array.Find(kinds, kind => There(kind + "Cleared"));
+		Do("hit " + found + "Cleared");
+		return found;
+	}
+
+	// The tag of a live piece of loot, once the spawner has dropped one.
+	public string Loot()
+	{
+		string[] kinds = { "Gem", "Money", "Piggy", "GoldenPiggy" };
+		WaitFor(() => System.Array.Exists(kinds, There), 5f);
+		return System.Array.Find(kinds, There);
 	}
 
 	public void Dispose()
