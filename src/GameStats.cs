@@ -142,7 +142,7 @@ public static class GameStats {
 		}
 		
 		// Announced once a run, and only once there is a best to beat.
-		if(!bestDistancePassed && bestDistance > 0 && distanceTravelled > bestDistance){
+		if(!bestDistancePassed && bestDistance > 0 && (int)distanceTravelled > bestDistance){
 			bestDistancePassed = true;
 			if(BestDistanceEvent != null){
 				BestDistanceEvent(((int)distanceTravelled).ToString());
