@@ -104,6 +104,17 @@ public class Play : IDisposable
 		return System.Array.Find(kinds, There);
 	}
 
+	// Puts a copy of the scene's own prefab in play, as a room or the loot spawner would.
+	public void Spawn(string kind)
+	{
+		WorldMovement world = Get<WorldMovement>("World");
+		LootSpawner spawner = Get<LootSpawner>("Loot Spawner");
+		GameObject[] prefabs = { world.checkpointObstacle, spawner.gems[0], spawner.cash, spawner.piggy, spawner.egg };
+		GameObject prefab = System.Array.Find(world.upperObstacles, o => o.name == kind + " Obstacle")
+			?? System.Array.Find(prefabs, o => o.name == kind || o.name == kind + " Loot");
+		UnityEngine.Object.Instantiate(prefab);
+	}
+
 	public void Dispose()
 	{
 		Console.SetOut(console);
