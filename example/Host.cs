@@ -18,6 +18,8 @@ public class Host
 		Engine.Reset(saveFolder, seed);
 		Scenes.Register();
 		Engine.LoadScene("LoadingScene");
+		// The loading scene loads the game scene, whose scripts start on the frame after.
+		Frame();
 		Frame();
 	}
 

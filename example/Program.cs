@@ -18,9 +18,14 @@ public static class Program
 		Host host = new Host(folder, seed);
 		string line;
 		while ((line = Console.ReadLine()) != null) {
-			string answer = host.Run(line);
-			if (answer != string.Empty) {
-				Console.WriteLine(answer);
+			// A script's error is printed and the game goes on, as in the engine's console.
+			try {
+				string answer = host.Run(line);
+				if (answer != string.Empty) {
+					Console.WriteLine(answer);
+				}
+			} catch (Exception e) {
+				Console.WriteLine(e);
 			}
 		}
 	}
