@@ -171,7 +171,7 @@ public static class Scenes
 
 		player.player = Obj("Thief", playerObject);
 		Renderer body = Rend(player.player);
-		Clips(player.player, "seg_to_stop", 0.25f, "seg_to_walk", 0.25f, "stop", 0f, "walk", 0f, "down_ladder", 1f, "up_ladder", 1f, "death", 1f, "viking_up", 0.5f, "viking_down", 0.5f);
+		Clips(player.player, "seg_to_stop", 0.25f, "seg_to_walk", 0.25f, "stop", -1f, "walk", -1f, "down_ladder", 1f, "up_ladder", 1f, "death", 1f, "viking_up", 0.5f, "viking_down", 0.5f);
 		player.player.AddComponent<PlayerRenderer>();
 		HatEquip equip = player.player.AddComponent<HatEquip>();
 		equip.headBone = Obj("Head", player.player);
@@ -348,7 +348,7 @@ public static class Scenes
 		laser.animation.playAutomatically = false;
 		laser.AddComponent<TimeoutLaser>();
 		GameObject vertical = Obj("Vertical Obstacle", scenery);
-		Clips(vertical, "VertObstacleAnim", 0f);
+		Clips(vertical, "VertObstacleAnim", -10f);
 		vertical.animation.playAutomatically = true;
 		vertical.AddComponent<VerticalObstacle>();
 		ProxiObstacleTrigger proxi = Trigger("Proxi Trigger", scenery, "ProxiTrigger").gameObject.AddComponent<ProxiObstacleTrigger>();
@@ -431,15 +431,15 @@ public static class Scenes
 		return Obj(name, parent).AddComponent<ParticleSystem>();
 	}
 
-	// Clips given as name and length pairs; a length of 0 makes a one-second loop.
+	// Clips given as name and length pairs; a negative length makes a loop of that many seconds.
 	private static void Clips(GameObject go, params object[] clips)
 	{
 		Animation animation = go.AddComponent<Animation>();
 		animation.playAutomatically = false;
 		for (int i = 0; i < clips.Length; i += 2) {
 			float length = (float)clips[i + 1];
-			WrapMode wrap = length == 0f ? WrapMode.Loop : WrapMode.Once;
-			animation.AddClip(new AnimationClip((string)clips[i], length == 0f ? 1f : length, wrap), (string)clips[i]);
+			WrapMode wrap = length < 0f ? WrapMode.Loop : WrapMode.Once;
+			animation.AddClip(new AnimationClip((string)clips[i], System.Math.Abs(length), wrap), (string)clips[i]);
 		}
 	}
 }

@@ -246,9 +246,14 @@ public class JobTests
 	public void RecordShowsLifetimeAndHatStatisticsCreditsAndHelp()
 	{
 		using (Play play = new Play()) {
-			play.Do("press Menu", "press Record");
+			play.StartRun();
+			play.Spawn("Laser");
+			play.Do("hit Laser");
+			play.host.Wait(2.5f);
+			play.Do("press Record");
 			string stats = play.Get<UIListItem>("Stats Text").Text;
-			Assert.Contains("Total Games Played: " + Color.white + "0", stats);
+			Assert.Contains("Total Games Played: " + Color.white + "1", stats);
+			Assert.Contains("Vault Lasers Hit: " + Color.white + "1", stats);
 			Assert.Contains("Favourite Hat: " + Color.white + "No hats used", stats);
 			play.Do("press Credits");
 			Assert.Contains("[Credits Panel]", play.Screen);
@@ -366,7 +371,8 @@ public class JobTests
 			Engine.Contact(obstacle.transform.GetChild(0).gameObject, play.Find("Traffic Light"), false);
 			Assert.True(play.Find("Green Light").active);
 
-			Assert.NotEqual(0f, play.Find("Vertical Obstacle").animation["VertObstacleAnim"].time);
+			// Started at a random point of its cycle, it is further on than the time it has run.
+			Assert.True(play.Find("Vertical Obstacle").animation["VertObstacleAnim"].time > Time.time);
 			GameStats.SetCurrency(4321);
 			play.host.Frame();
 			Assert.Equal("4,321", play.Text("Coin Purse"));
