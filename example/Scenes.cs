@@ -88,6 +88,7 @@ public static class Scenes
 		manager.fencePanel = Panel("Fence Panel", false);
 		manager.fenceHatPanel = Panel("Fence Hat Panel", false);
 		manager.hatListController = BuildFence(manager.fencePanel.gameObject, manager);
+		BuildFenceHat(manager.fenceHatPanel.gameObject);
 		manager.hatSelection = Panel("Hat Selection Panel", false);
 		manager.hatSelectionController = BuildHatSelection(manager.hatSelection);
 		manager.pokerPanel = Panel("Poker Panel", false);
@@ -287,6 +288,23 @@ public static class Scenes
 		Button("Right", panel, side, "Right");
 		Button("Fence Back", panel, manager, "HideFence");
 		return fence;
+	}
+
+	// The fence's hat item; nothing hands it a hat, so it waits on its panel.
+	private static void BuildFenceHat(GameObject panel)
+	{
+		HatListItem item = Obj("Fence Hat", panel).AddComponent<HatListItem>();
+		item.nameText = Text("Fence Hat Name", panel, "");
+		item.costLabel = Text("Fence Hat Cost Label", panel, "");
+		item.costText = Text("Fence Hat Cost", panel, "");
+		item.usesLabel = Text("Fence Hat Uses Label", panel, "");
+		item.usesText = Text("Fence Hat Uses", panel, "");
+		item.buyButton = Button("Fence Hat Buy", panel, item, "");
+		item.buyButtonText = Text("Fence Hat Buy Text", item.buyButton.gameObject, "");
+		item.confirmPanel = Panel("Fence Hat Confirm", false, panel);
+		Text("Fence Hat Question", item.confirmPanel.gameObject, "");
+		Button("Fence Hat No", item.confirmPanel.gameObject, item, "Cancel");
+		Button("Fence Hat Yes", item.confirmPanel.gameObject, item, "PurchaseConfirmed");
 	}
 
 	private static HatSelection BuildHatSelection(UIPanel panel)
