@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Achievement progress in percent, kept at its highest per id, saved under one key as
@@ -16,8 +17,8 @@ public static class Achievements {
 		if(Data.IsDataForKey("achievements")){
 			foreach(string entry in ((string)Data.GetSaveDataForKey("achievements")).Split(',')){
 				string[] pair = entry.Split(':');
-				progress[int.Parse(pair[0])] = float.Parse(pair[1]);
-				GameCenterBinding.reportAchievement(pair[0], float.Parse(pair[1]));
+				progress[int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
+				GameCenterBinding.reportAchievement(pair[0], progress[int.Parse(pair[0])]);
 			}
 		}
 	}
@@ -35,7 +36,7 @@ public static class Achievements {
 		
 		List<string> entries = new List<string>();
 		foreach(KeyValuePair<int, float> pair in progress){
-			entries.Add(pair.Key + ":" + pair.Value);
+			entries.Add(pair.Key + ":" + pair.Value.ToString(CultureInfo.InvariantCulture));
 		}
 		Data.AddSaveData("achievements", string.Join(",", entries.ToArray()));
 		Data.Save();
