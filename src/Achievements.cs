@@ -17,8 +17,9 @@ public static class Achievements {
 		if(Data.IsDataForKey("achievements")){
 			foreach(string entry in ((string)Data.GetSaveDataForKey("achievements")).Split(',')){
 				string[] pair = entry.Split(':');
-				progress[int.Parse(pair[0])] = float.Parse(pair[1], CultureInfo.InvariantCulture);
-				GameCenterBinding.reportAchievement(pair[0], progress[int.Parse(pair[0])]);
+				int id = int.Parse(pair[0]);
+				progress[id] = float.Parse(pair[1], CultureInfo.InvariantCulture);
+				GameCenterBinding.reportAchievement(pair[0], progress[id]);
 			}
 		}
 	}

@@ -1,5 +1,6 @@
 // Stand-in for the UI kit the scripts use: SpriteText, UIButton, UIPanel, UIScrollList and
 // UIListItem. Nothing is drawn; texts, presses, panels and the list keep their state.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class SpriteText : MonoBehaviour
@@ -74,32 +75,28 @@ public class UIScrollList : MonoBehaviour
 	public float ScrollPosition;
 	public UIListItem SnappedItem;
 
-	public int IndexOf(UIListItem item)
+	private List<UIListItem> Items()
 	{
-		int index = 0;
+		List<UIListItem> items = new List<UIListItem>();
 		for (int i = 0; i < transform.childCount; i++) {
 			UIListItem child = transform.GetChild(i).GetComponent<UIListItem>();
-			if (child == item) {
-				return index;
-			}
 			if (child != null) {
-				index++;
+				items.Add(child);
 			}
 		}
-		return -1;
+		return items;
+	}
+
+	public int IndexOf(UIListItem item)
+	{
+		return Items().IndexOf(item);
 	}
 
 	// Snaps to the item, kept within the list; the stand-in does not animate the scroll.
 	public void ScrollToItem(int index, float scrollTime)
 	{
-		UIListItem found = null;
-		for (int i = 0; i < transform.childCount; i++) {
-			UIListItem child = transform.GetChild(i).GetComponent<UIListItem>();
-			if (child != null && (found == null || child.Index <= index)) {
-				found = child;
-			}
-		}
-		SnappedItem = found;
+		List<UIListItem> items = Items();
+		SnappedItem = items.Count == 0 ? null : items[System.Math.Max(0, System.Math.Min(index, items.Count - 1))];
 	}
 
 	public void RepositionItems()

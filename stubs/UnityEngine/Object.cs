@@ -460,6 +460,9 @@ namespace UnityEngine
 
 		internal void RunInvokes(float deltaTime)
 		{
+			if (invokes.Count == 0) {
+				return;
+			}
 			List<KeyValuePair<string, float>> waiting = invokes;
 			invokes = new List<KeyValuePair<string, float>>();
 			List<string> due = new List<string>();

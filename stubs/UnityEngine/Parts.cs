@@ -223,7 +223,7 @@ namespace UnityEngine
 
 		internal void Advance(float deltaTime)
 		{
-			foreach (AnimationState state in new List<AnimationState>(states.Values)) {
+			foreach (AnimationState state in states.Values) {
 				if (state.enabled) {
 					state.Advance(deltaTime);
 				}
