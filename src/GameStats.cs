@@ -299,11 +299,11 @@ public static class GameStats {
 		Data.Save();
 		
 		EvaluateObjectives(true);
-		CheckLevelUp();
 		
 		if(PlayerKilled != null){
 			PlayerKilled();
 		}
+		CheckLevelUp();
 	}
 	
 	// Objectives watched at the end of a run are only checked once it is over.

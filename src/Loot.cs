@@ -42,6 +42,7 @@ public class Loot : MonoBehaviour {
 		
 		if(other.transform.tag == "CrownCollider"){
 			if(HatManager.CanCollectAllLoot()){
+				other.transform.parent.GetComponentInChildren<PlayerCollision>().OnLootHit(transform.tag);
 				Destroy(transform.parent.parent.gameObject);
 			}
 		}

@@ -79,6 +79,7 @@ public class JobTests
 			string loot = play.Loot();
 			Assert.Equal(loot + " taken by the crown", play.Do("hit " + loot));
 			Assert.False(play.There(loot));
+			Assert.True(GameStats.GetCurrentLoot() > 0);
 		}
 	}
 

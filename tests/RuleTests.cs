@@ -202,6 +202,26 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void TheSummaryAfterARankUpShowsTheRunsCompletedObjectives()
+	{
+		using (Play play = new Play()) {
+			Data.AddSaveData("level0AvoidanceIsComplete", "True");
+			Data.AddSaveData("level0CollectionIsComplete", "True");
+			Data.AddSaveData("distanceTravelledLifetime", 95);
+			Data.Save();
+			GameStats.Init();
+			play.StartRun();
+			play.WaitFor(() => GameStats.currentDistanceObjective.IsComplete());
+			play.Spawn("Laser");
+			play.Do("hit Laser");
+			Assert.Equal("Avoid 3 obstacles in a run", play.Text("Run Objective One"));
+			Assert.Equal("Run 100m in all", play.Text("Run Objective Three"));
+			Assert.Equal(Color.green, play.Get<SpriteText>("Run Objective Three").color);
+			Assert.Equal(1, GameStats.currentLevel);
+		}
+	}
+
+	[Fact]
 	public void PokerDrawsEveryMultiplierFromTwoToFive()
 	{
 		bool[] seen = new bool[6];
