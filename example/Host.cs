@@ -36,7 +36,8 @@ public class Host
 
 	public void Wait(float seconds)
 	{
-		for (float t = 0f; t < seconds; t += FrameLength) {
+		int frames = (int)System.Math.Round(seconds / FrameLength);
+		for (int i = 0; i < frames; i++) {
 			Frame();
 		}
 	}
@@ -72,11 +73,15 @@ public class Host
 		return "unknown command: " + words[0];
 	}
 
+	// A shown button whose collider is off takes no touch.
 	private string Press(string name)
 	{
 		foreach (GameObject go in Engine.Objects) {
 			UIButton button = go.GetComponent<UIButton>();
 			if (go.name == name && button != null && Shown(go)) {
+				if (go.collider != null && !go.collider.enabled) {
+					return "button " + name + " takes no touch: its collider is off";
+				}
 				button.Press();
 				return string.Empty;
 			}
@@ -121,7 +126,8 @@ public class Host
 		return true;
 	}
 
-	// Each shown panel with its texts and buttons, the buttons outside panels, and the prompts.
+	// Each shown panel with its texts (and their colour when not white), buttons and drawn objects'
+	// materials, the buttons outside panels, and the prompts.
 	public string Screen()
 	{
 		StringBuilder screen = new StringBuilder();
@@ -153,11 +159,15 @@ public class Host
 			SpriteText text = child.GetComponent<SpriteText>();
 			UIListItem item = child.GetComponent<UIListItem>();
 			if (text != null) {
-				screen.AppendLine("  " + child.name + ": " + text.Text);
+				string color = text.color.Equals(Color.white) ? string.Empty : " " + text.color;
+				screen.AppendLine("  " + child.name + ": " + text.Text + color);
 			} else if (item != null) {
 				screen.AppendLine("  (" + child.name + ") " + item.Text);
 			} else if (child.GetComponent<UIButton>() != null) {
 				screen.AppendLine("  (" + child.name + ")");
+			}
+			if (child.renderer != null && child.renderer.enabled) {
+				screen.AppendLine("  " + child.name + " [" + child.renderer.material.name + "]");
 			}
 			Describe(child.transform, screen);
 		}

@@ -78,7 +78,7 @@ public class RuleTests
 			play.Spawn("Spikes");
 			play.Do("hit Spikes");
 			Assert.False(PlayerMovement.dead);
-			play.host.Wait(GameStats.invincibleTime);
+			play.host.Wait(GameStats.invincibleTime + 0.1f);
 			Assert.True(thief.enabled);
 			play.Spawn("Checkpoint");
 			play.Do("hit Checkpoint");
