@@ -67,7 +67,7 @@ public class Hat {
 		
 		
 		//can be damaged if overloaded, so need to check
-		if(this.currCharges == 0 && !this.locked){
+		if(this.currCharges <= 0 && !this.locked){
 			SetDamaged(true);
 		}
 		

@@ -12,13 +12,13 @@ public class HatEquip : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		
-		// OnDisable removes an equal delegate, so this handler is detached when the object is
-		// disabled.
+		// OnDestroy removes an equal delegate, so this handler stays attached while the object is
+		// disabled and is detached when it goes.
 		HatManager.hatSelected += new HatSelectedEvent(equipHat);
 		
 	}
 	
-	void OnDisable(){
+	void OnDestroy(){
 		HatManager.hatSelected -= new HatSelectedEvent(equipHat);
 	}
 	

@@ -156,18 +156,17 @@ public class MenuObjectivesPanel : MonoBehaviour
 			objectiveThreeStatus = Color.green;
 		}
 		
-		// The status colour is concatenated into the text between the description and the status
-		// in brackets.
+		// The status colour colours the text, which is the description and the status in brackets.
+		objectiveOne.color = objectiveOneStatus;
 		objectiveOne.Text = GameStats.currentAvoidanceObjective.GetDescription()
-			+ objectiveOneStatus
 				+ " (" + GameStats.currentAvoidanceObjective.GetStatus() + ")";
 		
+		objectiveTwo.color = objectiveTwoStatus;
 		objectiveTwo.Text = GameStats.currentCollectionObjective.GetDescription()
-			+ objectiveTwoStatus
 				+ " (" + GameStats.currentCollectionObjective.GetStatus() + ")";
 		
+		objectiveThree.color = objectiveThreeStatus;
 		objectiveThree.Text = GameStats.currentDistanceObjective.GetDescription()
-			+ objectiveThreeStatus
 				+ " (" + GameStats.currentDistanceObjective.GetStatus() + ")";
 		
 		

@@ -21,7 +21,7 @@ public class MovingObjectHolder : MonoBehaviour
 		GameInput.TouchDown += StopMove;
 	}
 
-	void OnDisable()
+	void OnDestroy()
 	{
 		PanelManager.GamePaused -= Pause;
 		PanelManager.GameUnPaused -= UnPause;

@@ -34,8 +34,7 @@ public class PlayerCollision : MonoBehaviour
 	public static event CollisionEventHandler LadderPromptHit;
 	
 	/// <summary>
-	/// Subscribed in Start but removed in OnDisable, so re-enabling the object does not resubscribe
-	/// these handlers.
+	/// Subscribed in Start and removed in OnDestroy, so the handlers outlast disabling the object.
 	/// </summary>
 	void Start ()
 	{
@@ -56,7 +55,7 @@ public class PlayerCollision : MonoBehaviour
 		PlayerMovement.SafetyEnd += GameUnPaused;
 	}
 	
-	void OnDisable()
+	void OnDestroy()
 	{
 		PanelManager.GamePaused -= GamePaused;
 		PanelManager.GameUnPaused -= GameUnPaused;

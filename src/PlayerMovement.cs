@@ -241,9 +241,8 @@ public class PlayerMovement : MonoBehaviour {
 			
 				if(!walking)
 				{
-					// From standing, walk is delayed by the length of seg_to_stop, which is used
-					// here as the transition time.
-					Invoke("PlayWalk", player.animation["seg_to_stop"].length);
+					// From standing, walk is delayed by the length of the seg_to_walk transition.
+					Invoke("PlayWalk", player.animation["seg_to_walk"].length);
 				}
 				else
 				{
@@ -486,12 +485,16 @@ public class PlayerMovement : MonoBehaviour {
 	
 	public void SafetyHatDeath()
 	{
-		// Cancels every pending Invoke on this component, including walk and stop clip changes and
-		// any pending climb end, before the revive starts.
-		if(IsInvoking()) 
-		CancelInvoke();
+		// Cancels the pending walk and stop clip changes before the revive starts; a pending climb
+		// end, climbing unlock or touch start still runs.
+		if(IsInvoking("PlayStopped")) 
+		CancelInvoke("PlayStopped");
+		if(IsInvoking("PlayWalk")) 
+		CancelInvoke("PlayWalk");
 		
 		walking = false;
+		// Touches are ignored as for a death until EndSafety.
+		dead = true;
 		
 		player.animation["death"].speed = 1.0f;
 		player.animation["death"].time = 0.0f;
@@ -533,6 +536,7 @@ public class PlayerMovement : MonoBehaviour {
 	{
 		safetyLight.enabled = false;
 		
+		dead = false;
 		walking = true;
 		
 		StartWalking();

@@ -371,8 +371,9 @@ public class WorldMovement : MonoBehaviour {
 		
 		currentUpperObstacle = (GameObject)Instantiate(checkpointObstacle, transform.position, Quaternion.identity);
 		currentUpperObstacle.gameObject.transform.parent = transform;
-		// Resetting the count starts the next checkpoint interval.
-		upperObstacleSpawnCount = 0;
+		// Resetting the count starts the next checkpoint interval; Update then counts this spawn,
+		// bringing it to zero, so every interval is checkpointFrequency rooms as the first is.
+		upperObstacleSpawnCount = -1;
 	}
 	
 	public void SetBackground(bool willSpawnLadder)

@@ -191,8 +191,10 @@ public class JobTests
 			Data.Save();
 			GameStats.Init();
 			play.Do("press Menu");
-			Assert.Equal("Avoid 3 obstacles in a run" + Color.red + " (0/3)", play.Text("Objective One"));
-			Assert.Equal("Bank 100 loot in a run" + Color.green + " (100%)", play.Text("Objective Two"));
+			Assert.Equal("Avoid 3 obstacles in a run (0/3)", play.Text("Objective One"));
+			Assert.Equal(Color.red, play.Get<SpriteText>("Objective One").color);
+			Assert.Equal("Bank 100 loot in a run (100%)", play.Text("Objective Two"));
+			Assert.Equal(Color.green, play.Get<SpriteText>("Objective Two").color);
 			Assert.Equal("Pickpocket", play.Text("Rank"));
 			play.Do("press Play");
 			string hazard = null;

@@ -68,11 +68,14 @@ public class RuleTests
 			play.Spawn("Gem");
 			play.Do("hit Gem");
 			play.Spawn("Laser");
-			play.Do("hit Laser");
-			Assert.False(PlayerMovement.dead);
+			play.Do("hit Laser", "down", "up");
+			Assert.False(PlayerMovement.walking);
+			Assert.True(play.Find("Thief").animation.IsPlaying("death"));
+			Assert.Equal(0f, play.Find("World").animation["Moving"].speed);
 			Assert.Equal(0, GameStats.GetCurrentLoot());
 			Renderer thief = play.Find("Thief").renderer;
 			play.WaitFor(() => !thief.enabled, 5f);
+			Assert.False(PlayerMovement.dead);
 			Assert.True(play.Find("Player Collision").collider.enabled);
 
 			play.Spawn("Spikes");
@@ -84,11 +87,22 @@ public class RuleTests
 			play.Do("hit Checkpoint");
 			play.Spawn("Anvil");
 			play.Do("hit Anvil");
-			Assert.False(PlayerMovement.dead);
 			play.host.Wait(4f + GameStats.invincibleTime);
+			Assert.False(PlayerMovement.dead);
 			play.Spawn("Bomb");
 			play.Do("hit Bomb");
 			Assert.True(PlayerMovement.dead);
+		}
+		// Saved just after a climb, the thief still stops on a touch once revived.
+		using (Play play = new Play()) {
+			GameStats.SetCurrency(25000);
+			play.Get<WorldMovement>("World").ladderSpawnPercentage = 100;
+			play.StartRun("Hat safety");
+			play.WaitFor(() => play.There("LadderBegin"));
+			play.Do("hit LadderBegin", "down", "wait 1.1");
+			play.Spawn("Laser");
+			play.Do("hit Laser", "up", "wait 4", "down");
+			Assert.False(PlayerMovement.walking);
 		}
 	}
 

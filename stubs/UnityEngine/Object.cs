@@ -261,6 +261,7 @@ namespace UnityEngine
 		{
 			destroyed = true;
 			foreach (Component c in components) {
+				c.Removed();
 				c.destroyed = true;
 			}
 			foreach (Transform child in transform.children.ToArray()) {
@@ -316,6 +317,11 @@ namespace UnityEngine
 		{
 		}
 
+		// Called once as this component goes, after Disabled.
+		internal virtual void Removed()
+		{
+		}
+
 		internal override void DestroyNow()
 		{
 			if (destroyed) {
@@ -324,6 +330,7 @@ namespace UnityEngine
 			if (gameObject.active) {
 				Disabled();
 			}
+			Removed();
 			destroyed = true;
 			gameObject.components.Remove(this);
 		}
@@ -489,6 +496,14 @@ namespace UnityEngine
 		{
 			if (enabled) {
 				Engine.Call(this, "OnDisable", null);
+			}
+		}
+
+		// As in Unity, only a script that has run hears OnDestroy.
+		internal override void Removed()
+		{
+			if (started) {
+				Engine.Call(this, "OnDestroy", null);
 			}
 		}
 
