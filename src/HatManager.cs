@@ -91,7 +91,7 @@ public static class HatManager
 		hatSmall.UseHat = () =>
 		{
 			// The int overload excludes the maximum, so the head start is 500 to 999.
-			headStart = UnityEngine.Random.Range(500, 1000); ;
+			headStart = UnityEngine.Random.Range(500, 1000);
 		};
 		hatData[4] = hatSmall;
 
@@ -359,7 +359,6 @@ public static class HatManager
 	public static int GetTotalSpend()
 	{
 		int totalCost = 0;
-		int totalHats = 0;
 
 		foreach (Hat hat in hatData)
 		{
@@ -367,7 +366,6 @@ public static class HatManager
 			{
 				continue;
 			}
-			totalHats += hat.GetUseCount();
 			// Uses times cost, e.g. 3 uses of a hat costing 4000 add 12000.
 			totalCost += hat.GetUseCount() * hat.GetCost();
 		}

@@ -69,7 +69,7 @@ public class LootSpawner : MonoBehaviour {
 		Vector3 newLootPosition;
 		// Integer range, so r is 0 to 99. Upper lane: 75% gem, 15% cash, 9% piggy, 1% egg. Lower
 		// lane: 60%, 25%, 10%, 5%.
-		int r = (int)Random.Range(0,100);
+		int r = Random.Range(0,100);
 		
 		
 		//for upper lane

@@ -135,7 +135,7 @@ public class PlayerCollision : MonoBehaviour
 	{
 		string tag = other.transform.tag;
 	
-		if((tag == "TriggerBomb"))
+		if(tag == "TriggerBomb")
 		{
 			// Disabling the trigger makes each bomb trigger fire once, even if the player
 			// re-enters it.
@@ -176,7 +176,6 @@ public class PlayerCollision : MonoBehaviour
 	
 	public void OnCollisionExit ( Collision collision )
 	{
-		string tag = collision.transform.tag;
 	}
 	
 	public void OnCollisionEnter ( Collision collision )

@@ -458,9 +458,7 @@ public class PlayerMovement : MonoBehaviour {
 			
 		walking = true;
 		
-		float mult = 0.3f;
-		
-		GameStats.IncreaseSpeed(mult);
+		GameStats.IncreaseSpeed(0.3f);
 		
 		PlayWalk();
 	}
@@ -471,9 +469,7 @@ public class PlayerMovement : MonoBehaviour {
 			
 		walking = true;
 		
-		float mult = 0.6f;
-		
-		GameStats.IncreaseSpeed(mult);
+		GameStats.IncreaseSpeed(0.6f);
 		
 		PlayWalk();
 	}

@@ -28,16 +28,16 @@ public class PostGameInformation : MonoBehaviour {
 		Color checkCol = Color.red; 
 		if(GameStats.currentAvoidanceObjective.IsComplete())	checkCol = Color.green;
 		objectiveOne.color = checkCol;
-		objectiveOne.Text = GameStats.currentAvoidanceObjective.GetDescription().ToString();
+		objectiveOne.Text = GameStats.currentAvoidanceObjective.GetDescription();
 	
 		checkCol = Color.red; 
 		if(GameStats.currentCollectionObjective.IsComplete())	checkCol = Color.green;
 		objectiveTwo.color = checkCol;
-		objectiveTwo.Text = GameStats.currentCollectionObjective.GetDescription().ToString();
+		objectiveTwo.Text = GameStats.currentCollectionObjective.GetDescription();
 	
 		checkCol = Color.red; 
 		if(GameStats.currentDistanceObjective.IsComplete()) checkCol = Color.green;
 		objectiveThree.color = checkCol;
-		objectiveThree.Text = GameStats.currentDistanceObjective.GetDescription().ToString();
+		objectiveThree.Text = GameStats.currentDistanceObjective.GetDescription();
 	}
 }

@@ -384,7 +384,7 @@ public class WorldMovement : MonoBehaviour {
 		ClearObstatcles();		
 		HideRooms();
 		
-		GameObject newBack = ShowRandomRoom(willSpawnLadder);
+		ShowRandomRoom(willSpawnLadder);
 	}
 	
 	public void OnCollisionEnter(Collision collision)
