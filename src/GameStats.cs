@@ -31,7 +31,7 @@ public static class GameStats {
 	public static bool isVulnerable = true;
 	public static float invincibleTime = 2f;
 	private static float vulnerableAgainAt;
-	public static bool ressurected;
+	public static bool resurrected;
 	public static bool deathCapUsed;
 	
 	// The player's progress.
@@ -120,7 +120,7 @@ public static class GameStats {
 		bestDistancePassed = false;
 		headStartBegun = false;
 		headStartEnded = false;
-		ressurected = false;
+		resurrected = false;
 		deathCapUsed = false;
 		isVulnerable = true;
 		speed = 1f;

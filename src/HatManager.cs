@@ -169,7 +169,7 @@ public static class HatManager
 		if (HatManager.safetyHat)
 		{
 			panelManager.DisplayNotification("Safety Dance!", Color.clear);
-			GameStats.ressurected = true;
+			GameStats.resurrected = true;
 			safetyHat = false;
 			return true;
 		}

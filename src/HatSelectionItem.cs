@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class HatSelectionItem : MonoBehaviour {
 	
-	private Hat thisButton;
+	private Hat thisHat;
 	public HatSelection hatSelectionController;
 	public int hatIndex;
 	private GameObject hatObject;
@@ -20,11 +20,11 @@ public class HatSelectionItem : MonoBehaviour {
 	}
 	
 	public void Init(){
-		thisButton = HatManager.hatData[hatIndex];
+		thisHat = HatManager.hatData[hatIndex];
 		hatObject = gameObject.transform.GetChild(0).gameObject;
 		
 		// A hat the player cannot afford is drawn in the black material.
-		if (thisButton.GetCost() > GameStats.GetCurrency()){
+		if (thisHat.GetCost() > GameStats.GetCurrency()){
 			hatObject.renderer.material = blackMat;
 		}
 		else{
@@ -36,10 +36,10 @@ public class HatSelectionItem : MonoBehaviour {
 	public void SelectHat()
 	{
 		// The hat is looked up again here, so selection works even before Init has run.
-		thisButton = HatManager.hatData[hatIndex];
+		thisHat = HatManager.hatData[hatIndex];
 		
-		if (GameStats.GetCurrency() >= thisButton.GetCost()){			
-			hatSelectionController.Confirm(thisButton);
+		if (GameStats.GetCurrency() >= thisHat.GetCost()){			
+			hatSelectionController.Confirm(thisHat);
 		}
 		else {
 			Debug.Log("TOO POOR!"+GameStats.currency);

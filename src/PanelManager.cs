@@ -342,9 +342,9 @@ public class PanelManager : MonoBehaviour {
 
 	public void showPoker() {
 		HideHatSelect();
-		PokerHatPanel pokeMon = pokerPanel.GetComponentInChildren< PokerHatPanel >();
+		PokerHatPanel pokerHatPanel = pokerPanel.GetComponentInChildren< PokerHatPanel >();
 		
-		pokeMon.Init();
+		pokerHatPanel.Init();
 	
 		pokerPanel.BringIn();
 	}

@@ -164,7 +164,7 @@ public class WorldMovement : MonoBehaviour {
 			}	
 			
 			if (DEBUG_ROOMS_OFF){
-				ClearObstatcles();	
+				ClearObstacles();	
 			}
 			
 			
@@ -381,7 +381,7 @@ public class WorldMovement : MonoBehaviour {
 		if (willSpawnLadder){
 			LadderCount ++;
 		}
-		ClearObstatcles();		
+		ClearObstacles();		
 		HideRooms();
 		
 		ShowRandomRoom(willSpawnLadder);
@@ -394,7 +394,7 @@ public class WorldMovement : MonoBehaviour {
 		}
 	}
 	
-	public void ClearObstatcles(){
+	public void ClearObstacles(){
 		if (currentUpperObstacle != null){			
 			Destroy(currentUpperObstacle);
 		}
@@ -453,7 +453,7 @@ public class WorldMovement : MonoBehaviour {
 	}
 	
 	public void SafetyStart(){
-		ClearObstatcles();
+		ClearObstacles();
 		HideRooms();
 		Pause();
 	}
